@@ -11,6 +11,7 @@ public class Background : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		Rotate();
 	}
 	
 	void Rotate()
