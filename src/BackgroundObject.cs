@@ -22,7 +22,7 @@ public class BackgroundObject : MonoBehaviour {
 		// Lifetime in seconds, chosen once per object. Every cycle lasts this long.
 		frequency = Random.Range (minFrequency, maxFrequency);
 		startTransform = gameObject.transform.position;
-		movementSpeed = new Vector2 (speed*Time.deltaTime,0);
+		movementSpeed = new Vector2 (speed,0);
 	}
 	
 	// Update is called once per frame
@@ -36,6 +36,6 @@ public class BackgroundObject : MonoBehaviour {
 			gameObject.transform.position = startTransform;
 			timer = 0;
 		}
-		transform.Translate(movementSpeed);
+		transform.Translate(movementSpeed*Time.deltaTime);
 	}
 }

@@ -208,6 +208,7 @@ public class CatControl : MonoBehaviour {
         animator.SetTrigger("Normaling");
         transform.rotation = spawnRotation;
         transform.position = new Vector3(spawnPoint.x, spawnPoint.y, 0);
+        rigidbody2D.velocity = Vector2.zero;
         // Zero means the first background after the next game over spawns as soon as the cat is
         // any distance from the earth position.
         nextSpawnBackgroundDistance = 0;
