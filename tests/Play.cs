@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -95,14 +94,5 @@ static class Play {
     public static GameObject Spawn(string prefab, float x, float y) {
         GameManager.AddEnemyCount();
         return (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), new Vector2(x, y), Quaternion.identity);
-    }
-
-    // A private field of a script, for state the screen does not show.
-    public static T Field<T>(object script, string name) {
-        for (Type t = script.GetType(); t != null; t = t.BaseType) {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (f != null) return (T)f.GetValue(script);
-        }
-        throw new ArgumentException(name);
     }
 }
