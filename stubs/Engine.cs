@@ -55,7 +55,7 @@ namespace UnityEngine {
             bool started;
             do {
                 started = false;
-                foreach (MonoBehaviour b in Behaviours(false)) {
+                foreach (MonoBehaviour b in Behaviours()) {
                     if (b.started || !Live(b)) continue;
                     b.started = started = true;
                     Call(b, "Start");
@@ -80,18 +80,10 @@ namespace UnityEngine {
         static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
         static void Pass(string method) {
-            foreach (MonoBehaviour b in Behaviours(true)) if (Live(b)) Call(b, method);
+            foreach (MonoBehaviour b in Behaviours()) if (b.started && Live(b)) Call(b, method);
         }
 
-        static List<MonoBehaviour> Behaviours(bool startedOnly) {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in ActiveObjects())
-                foreach (Component c in go.components) {
-                    MonoBehaviour b = c as MonoBehaviour;
-                    if (b != null && (b.started || !startedOnly)) list.Add(b);
-                }
-            return list;
-        }
+        static MonoBehaviour[] Behaviours() { return (MonoBehaviour[])Object.FindObjectsOfType(typeof(MonoBehaviour)); }
 
         internal static List<GameObject> ActiveObjects() { return objects.FindAll(go => go.activeInHierarchy); }
 

@@ -93,13 +93,7 @@ namespace UnityEngine {
         internal static HashSet<KeyValuePair<CircleCollider2D, CircleCollider2D>> touching = new HashSet<KeyValuePair<CircleCollider2D, CircleCollider2D>>();
 
         static List<CircleCollider2D> Colliders() {
-            List<CircleCollider2D> list = new List<CircleCollider2D>();
-            foreach (GameObject go in Engine.ActiveObjects())
-                foreach (Component c in go.components) {
-                    CircleCollider2D circle = c as CircleCollider2D;
-                    if (circle != null && circle.enabled) list.Add(circle);
-                }
-            return list;
+            return new List<CircleCollider2D>(Array.FindAll((CircleCollider2D[])Object.FindObjectsOfType(typeof(CircleCollider2D)), c => c.enabled));
         }
 
         // Runs once a frame between FixedUpdate and Update.
