@@ -90,8 +90,6 @@ public class AlienSpaceShip : Enemy {
 		// The match is on the instance name. Only instantiated rubber asteroids count, and
 		// renaming that prefab breaks this check.
 		if (col.gameObject.CompareTag("Enemy") && col.gameObject.name == "Asteroid_Rubber(Clone)"){
-			Explode();
-			GameManager.AddScore(scoreValue);
 			Destruct();
 		}
 	}

@@ -15,7 +15,7 @@ public class AsteroidBasic : Enemy {
 	{
 		base.Start ();
 		animation.transform.localScale = transform.localScale;
-		animation.transform.position.Set(0,0,0);
+		animation.transform.position = Vector3.zero;
 		// Lifetime is capped at 150 seconds for asteroids that never collide.
 		Destroy(this.gameObject, 150);
 		spinSpeed = GetRandomRotation();

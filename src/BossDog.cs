@@ -209,8 +209,8 @@ public class BossDog : Enemy {
 				break;
 			//Defeat the boss and leave
 			case EnemyState.DEFEAT:
-				// direction is recomputed toward Earth, so the negative speed moves the boss
-				// straight away.
+				// direction is recomputed toward Earth; the negative speed moves the boss
+				// straight away from it.
 				direction = (Vector2) (earthTrans.position - dogTrans.position);
 				if (flee)
 				{
@@ -237,6 +237,7 @@ public class BossDog : Enemy {
 		// After GameOver the cat is freed and winning stops both the pull and the asteroid spawns.
 		cat.SendMessage("UnStun");
 		winning = true;
+		StopAllCoroutines();
 		currentState = EnemyState.TAUNT;
 	}
 
@@ -273,8 +274,8 @@ public class BossDog : Enemy {
 	}
 	IEnumerator DelayStateChange(float t, EnemyState tempState, EnemyState newState)
 	{
-		// Pending coroutines are never stopped. One that ends later can overwrite a state set
-		// meanwhile by Hurt or GameOver.
+		// Pending coroutines are stopped only by GameOver. One that ends later can overwrite a state
+		// set meanwhile by Hurt.
 		currentState = tempState;
 		yield return new WaitForSeconds(t);
 		currentState = newState;
@@ -345,8 +346,12 @@ public class BossDog : Enemy {
 	}
 	void Hurt()
 	{
-		// Called by SendMessage from a rubber asteroid. It frees the cat and stops the beam sound
-		// first, whatever state the boss is in.
+		// Called by SendMessage from a rubber asteroid. Once defeated the boss takes no more hits;
+		// before that it frees the cat and stops the beam sound first, whatever state it is in.
+		if (life <= 0)
+		{
+			return;
+		}
 		cat.SendMessage("UnStun");
 		SoundManager.StopSFXObject(tractorBeamSFX);
 		newlyHurt = true;

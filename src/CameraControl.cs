@@ -70,12 +70,15 @@ public class CameraControl : MonoBehaviour {
         }
 	}
     public void ZoomIn() {
+        StopAllCoroutines();
         StartCoroutine(LerpTo(maxZoom, zoomTime));
     }
     public void ZoomMedium() {
+        StopAllCoroutines();
         StartCoroutine(LerpTo(medZoom, zoomTime));
     }
     public void ZoomOut() {
+        StopAllCoroutines();
         StartCoroutine(LerpTo(minZoom, zoomTime));
     }
     public void FocusCamera(Transform transformNew) {
@@ -101,9 +104,8 @@ public class CameraControl : MonoBehaviour {
     }
     
     /// <summary>
-    /// Lerps the orthographic size over time seconds. The final frame stops short of newSize, so
-    /// the size ends just below it. Coroutines from earlier zoom calls are not stopped, so a second
-    /// zoom started before the first ends will fight it.
+    /// Lerps the orthographic size over time seconds and ends at newSize. Each zoom call stops the
+    /// earlier zoom first, so only the latest one sets the size.
     /// </summary>
     IEnumerator LerpTo(float newSize, float time) {
         float elapsedTime = 0.0f;
@@ -114,6 +116,7 @@ public class CameraControl : MonoBehaviour {
             elapsedTime += Time.deltaTime;
             yield return null;
         }
+        camera.orthographicSize = newSize;
     }
     /// <summary>
     /// Only x and y are compared; the depth difference between cat and earth is ignored.

@@ -168,7 +168,7 @@ public class CatControl : MonoBehaviour {
         isPacifist = true;
         // Pushes the cat off the planet. This works together with the attractor switching its
         // gravity to a positive value on GameOver.
-        rigidbody2D.AddForceAtPosition(transform.up*repulsionDuringGameOver, -transform.up*2);
+        rigidbody2D.AddForceAtPosition(transform.up*repulsionDuringGameOver, transform.position - transform.up*2);
     }
     
     public void GameOverMaintenance() {

@@ -16,15 +16,15 @@ public class Enemy : MonoBehaviour {
 
     // One-time call for enemy entities.
     protected virtual void Start () {
-        // direction holds the earth position at spawn time, not a unit vector, which is why
-        // TowardsCenter uses it as a target point.
+        // direction holds the offset from the enemy to the earth at spawn time, not a unit vector;
+        // TowardsCenter heads for the earth itself.
         earth = GameObject.FindGameObjectWithTag("Earth");
         direction = earth.transform.position - transform.position;
         myTrans = transform;
 	}
     // Moves velocity towards direction.
     protected void TowardsCenter(float vel) {
-        myTrans.position = Vector2.MoveTowards(myTrans.position, direction, vel * Time.deltaTime);
+        myTrans.position = Vector2.MoveTowards(myTrans.position, earth.transform.position, vel * Time.deltaTime);
     }
     // Moves in a specific direction.
     protected void TowardsDirection(Vector2 dir) {

@@ -16,7 +16,7 @@ public class FauxGravityBody : MonoBehaviour {
         myTransform = transform;
     }
 
-    void Update() {
+    void FixedUpdate() {
         attractor.Attract(myTransform, usesGravity);
     }
 

@@ -25,7 +25,7 @@ public class LevelEnd : MonoBehaviour
 		quitButton.pixelInset = new Rect(Screen.width / 10 * 9 - quitButton.pixelInset.width/2, Screen.height / 2 - quitButton.pixelInset.height/2, quitButton.pixelInset.width, quitButton.pixelInset.height);
 		// Try-again is centred at a tenth of the width, mirroring quit, and both are centred
 		// vertically.
-		tryAgainButton.pixelInset = new Rect(Screen.width / 10 * 1 - quitButton.pixelInset.width/2, Screen.height / 2 - tryAgainButton.pixelInset.height/2, tryAgainButton.pixelInset.width, tryAgainButton.pixelInset.height);
+		tryAgainButton.pixelInset = new Rect(Screen.width / 10 * 1 - tryAgainButton.pixelInset.width/2, Screen.height / 2 - tryAgainButton.pixelInset.height/2, tryAgainButton.pixelInset.width, tryAgainButton.pixelInset.height);
 	}
 	
 	void Update()

@@ -26,9 +26,9 @@ public class PopUpScreen : MonoBehaviour {
 			{
 				lastTapTime = Time.realtimeSinceStartup;
 				screen.SetActive(false);
-				pageNumber = 0;
+				pageNumber = 1;
 				print ("Hej");
-				screenRenderer.sprite = pages[pageNumber];
+				screenRenderer.sprite = pages[0];
 			}
 			
 			else if(collider2D == Physics2D.OverlapPoint(touchPos) && (lastTapTime + perTapTime < Time.realtimeSinceStartup))
@@ -52,9 +52,9 @@ public class PopUpScreen : MonoBehaviour {
 			{
 				lastTapTime = Time.realtimeSinceStartup;
 				screen.SetActive(false);
-				pageNumber = 0;
+				pageNumber = 1;
 				print ("Hej");
-				screenRenderer.sprite = pages[pageNumber];
+				screenRenderer.sprite = pages[0];
 			}
 			
 			else if(collider2D == Physics2D.OverlapPoint(touchPos) && (lastTapTime + perTapTime < Time.realtimeSinceStartup))

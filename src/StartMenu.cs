@@ -75,9 +75,10 @@ public class StartMenu : MonoBehaviour {
                 }
 
                 // Runs in both branches. Hiding the tutorial button also keeps the tutorial check
-                // below from handling this same release.
+                // below from handling this same release. The credit button stays while the credit
+                // screen is open, so a second click closes it.
                 startButton.gameObject.SetActive(false);
-                creditButton.gameObject.SetActive(false);
+                creditButton.gameObject.SetActive(creditScreen.activeSelf);
                 tutorialButton.gameObject.SetActive(false);
             }
         }

@@ -31,7 +31,7 @@ public class TouchControl : MonoBehaviour {
 		// 8 = 160 px. The swipe button's x is Screen.width minus that side, so it sits flush with
 		// the right edge.
 		leftTouch.pixelInset = new Rect (distanceFromCorner, distanceFromCorner, Screen.width / buttonSizeDividedByScreen, Screen.width / buttonSizeDividedByScreen);
-		rightTouch.pixelInset = new Rect (leftTouch.pixelInset.width, distanceFromCorner, Screen.width / buttonSizeDividedByScreen, Screen.width / buttonSizeDividedByScreen);
+		rightTouch.pixelInset = new Rect (distanceFromCorner + leftTouch.pixelInset.width, distanceFromCorner, Screen.width / buttonSizeDividedByScreen, Screen.width / buttonSizeDividedByScreen);
 		swipeTouch.pixelInset = new Rect (Screen.width - leftTouch.pixelInset.width, distanceFromCorner, Screen.width / buttonSizeDividedByScreen, Screen.width / buttonSizeDividedByScreen);
 		
 		// Hidden until OnStartGame, Reset or OnUnpause shows them.

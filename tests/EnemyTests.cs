@@ -56,7 +56,7 @@ public class EnemyTests {
         Play.Seconds(1);
         Assert.False(rock);
         Play.Until(() => !ship, 1);
-        Assert.True(GameManager.GetScore() >= 80);
+        Assert.Equal(80, GameManager.GetScore());
         Play.Until(() => !rubber, 3);
         Assert.Equal(9, Play.Earth.currentLife);
     }
@@ -132,6 +132,11 @@ public class EnemyTests {
         Play.Find("Earth").SendMessage("Hurt", 2);
         Play.Spawn("Asteroid_Rubber", 0, 5.2f);
         Play.Seconds(1);
+        Assert.Equal(1, Play.Count("The Dog Defeated"));
+        int score = GameManager.GetScore();
+        Play.Spawn("Asteroid_Rubber", 0, 5.2f);
+        Play.Seconds(1);
+        Assert.Equal(score + 20, GameManager.GetScore());
         Assert.Equal(1, Play.Count("The Dog Defeated"));
         Assert.False(Play.Shown("LevelComplete"));
         Play.Seconds(3);

@@ -34,6 +34,12 @@ public class MenuTests {
         Assert.False(Play.Shown("Credits"));
         Assert.True(Play.Shown("StartButton") && Play.Shown("CreditButton") && Play.Shown("TutorialButton"));
         Assert.Equal("CreditsPage1", page.sprite.name);
+        Play.Load();
+        Play.Click(640, 216);
+        Play.Click(640, 216);
+        Play.Frames(1);
+        Assert.False(Play.Shown("Credits"));
+        Assert.True(Play.Shown("StartButton"));
     }
 
     [Fact]
