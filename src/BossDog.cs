@@ -54,16 +54,16 @@ public class BossDog : Enemy {
 	public void Start()
 	{
 		base.Start();
-		// The cast uses Unity's object-to-bool test, so a missing reference is looked up by name.
-		if (!(bool)cat)
+		// A missing reference fails Unity's object-to-bool test and is looked up by name.
+		if (!cat)
 		{
 			cat = GameObject.Find ("Cat");
 		}
-		if (!(bool)camera)
+		if (!camera)
 		{
 			camera = GameObject.Find ("MainCamera");
 		}
-		if (!(bool)spawner)
+		if (!spawner)
 		{
 			spawner = GameObject.Find ("Spawner");
 		}
@@ -211,7 +211,7 @@ public class BossDog : Enemy {
 			case EnemyState.DEFEAT:
 				// direction is recomputed toward Earth; the negative speed moves the boss
 				// straight away from it.
-				direction = (Vector2) (earthTrans.position - dogTrans.position);
+				direction = earthTrans.position - dogTrans.position;
 				if (flee)
 				{
 					TowardsCenter (-speed/speedDividerWhenEnteringAndLeaving);

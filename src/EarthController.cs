@@ -142,7 +142,7 @@ public class EarthController : MonoBehaviour {
         // z carries the damage amount and is truncated to an int. x and y are the impact point,
         // used for the shatter direction.
         currentLife -= (int)positionAndDamage.z;
-        Vector2 dirShatter = (Vector2)positionAndDamage - (Vector2)transform.position;
+        Vector2 dirShatter = positionAndDamage - transform.position;
         Instantiate(peopleShatter, (Vector2)positionAndDamage, Quaternion.LookRotation(dirShatter));
         UpdateEarth();
     }
@@ -151,7 +151,7 @@ public class EarthController : MonoBehaviour {
         if (col.gameObject.CompareTag("Enemy")) {
             SoundManager.PlaySFX(SoundManager.LoadFromGroup("Earth Impact"));
             // Only the effect plays here; the damage itself comes through Hurt.
-            Vector2 dirShatter = (Vector2)col.transform.position - (Vector2)transform.position;
+            Vector2 dirShatter = col.transform.position - transform.position;
             Instantiate(peopleShatter, col.transform.position, Quaternion.LookRotation(dirShatter));
         }
     }

@@ -53,7 +53,7 @@ public class Spawner : MonoBehaviour {
         LoadXML();
 
         // If the Level text is empty, pulseCollection keeps whatever the inspector assigned.
-        if(_data.ToString() != string.Empty)
+        if(_data != string.Empty)
         {
             pulseCollection = (PulseCollection)DeserializeObject(_data);
         }
@@ -95,7 +95,7 @@ public class Spawner : MonoBehaviour {
             // Extracts a number converts it into a int as a key and adds a Vector2 as a value spotting the spawnpoint
             string nrString = Regex.Match(spawnpoint.name, @"\d+").Value;
             int nr = int.Parse(nrString);
-            Vector2 vec = (Vector2)spawnpoint.transform.position;
+            Vector2 vec = spawnpoint.transform.position;
             coordinates.Add(nr, vec);
         }
     }
