@@ -73,8 +73,7 @@ public class AsteroidBasic : Enemy {
 	{
 		// The float Random.Range includes both ends. With rangeSpin 30 the spin is between -30 and
 		// 30 degrees per second.
-		float rotationSpeed = (Random.Range(-rangeSpin, rangeSpin));
-		return rotationSpeed;
+		return Random.Range(-rangeSpin, rangeSpin);
 	}
 	
 	public void Destruct()

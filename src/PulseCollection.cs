@@ -35,9 +35,7 @@ public class PulseCollection {
     /// </summary>
     public int GetPulseSize(string pulseName)
     {
-        int size = waveList.Count;
-
-        return size;
+        return waveList.Count;
     }
 
     /// <summary>

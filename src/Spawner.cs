@@ -178,15 +178,13 @@ public class Spawner : MonoBehaviour {
 	private string UTF8ByteArrayToString(byte[] characters)
     {
         UTF8Encoding encoding = new UTF8Encoding();
-        string constructedString = encoding.GetString(characters);
-        return (constructedString);
+        return encoding.GetString(characters);
     }
 
     private byte[] StringToUTF8ByteArray(string pXmlString)
     {
         UTF8Encoding encoding = new UTF8Encoding();
-        byte[] byteArray = encoding.GetBytes(pXmlString);
-        return byteArray;
+        return encoding.GetBytes(pXmlString);
     }
 
     /// <summary>
@@ -197,7 +195,6 @@ public class Spawner : MonoBehaviour {
     {
         XmlSerializer xs = new XmlSerializer(typeof(PulseCollection));
         MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
-        XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
         return xs.Deserialize(memoryStream);
     }
 
@@ -208,8 +205,7 @@ public class Spawner : MonoBehaviour {
         // Resources.Load takes the path without extension, so this reads Level.xml from a
         // Resources folder as a TextAsset.
         var e = Resources.Load("Level") as TextAsset;
-        string data = e.text;
-        _data = data;
+        _data = e.text;
         Debug.Log("File Read");
     }
 

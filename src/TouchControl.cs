@@ -22,11 +22,6 @@ public class TouchControl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Color col = new Color ();
-		col = swipeTouch.color;
-		col = leftTouch.color;
-		col = rightTouch.color;
-
 		// Each button is a square with side Screen.width / buttonSizeDividedByScreen, e.g. 1280 /
 		// 8 = 160 px. The swipe button's x is Screen.width minus that side, so it sits flush with
 		// the right edge.
