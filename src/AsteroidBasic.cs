@@ -21,10 +21,10 @@ public class AsteroidBasic : Enemy {
 		spinSpeed = GetRandomRotation();
 		// Direction is normalised once. Later negation and rotation keep it at unit length.
 		direction.Normalize();
-		SpriteRenderer re = GetComponent<SpriteRenderer>();
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
 		// The integer Random.Range excludes its maximum, so every index in sprites can be picked.
 		// sprites must not be empty.
-		re.sprite = sprites[Random.Range (0, sprites.GetLength(0))];
+		spriteRenderer.sprite = sprites[Random.Range (0, sprites.GetLength(0))];
 		
 	}
 	

@@ -13,7 +13,7 @@ public class BackgroundObject : MonoBehaviour {
 	//the timer of the object
 	private float timer;
 
-	private Vector2 startTransform;
+	private Vector2 startPosition;
 	private Vector2 movementSpeed;
 
 
@@ -21,7 +21,7 @@ public class BackgroundObject : MonoBehaviour {
 	void Start () {
 		// Lifetime in seconds, chosen once per object. Every cycle lasts this long.
 		frequency = Random.Range (minFrequency, maxFrequency);
-		startTransform = gameObject.transform.position;
+		startPosition = gameObject.transform.position;
 		movementSpeed = new Vector2 (speed,0);
 	}
 	
@@ -33,7 +33,7 @@ public class BackgroundObject : MonoBehaviour {
 		// again.
 		if (timer > frequency)
 		{
-			gameObject.transform.position = startTransform;
+			gameObject.transform.position = startPosition;
 			timer = 0;
 		}
 		transform.Translate(movementSpeed*Time.deltaTime);

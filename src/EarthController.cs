@@ -108,8 +108,8 @@ public class EarthController : MonoBehaviour {
         }
     }
     // Transitioning a color between unhealthy and healthy.
-    private Color TransitionColor(float i) {
-        transition = Color.Lerp(unHealthy, healthy, i);
+    private Color TransitionColor(float progress) {
+        transition = Color.Lerp(unHealthy, healthy, progress);
         return transition;
     }
     // For incorporating regeneration effects.
@@ -133,8 +133,8 @@ public class EarthController : MonoBehaviour {
         
     }
     // Takes a plain amount of damage.
-    public void Hurt(int hurt) {
-        currentLife -= hurt;
+    public void Hurt(int damage) {
+        currentLife -= damage;
         UpdateEarth();
     }
     // Function for taking damage.

@@ -37,8 +37,8 @@ public class GameManager : MonoBehaviour {
         return GM.activeEnemies;
     }
 
-    public static void SetEnemyCount(int i) {
-        GM.activeEnemies = i;
+    public static void SetEnemyCount(int count) {
+        GM.activeEnemies = count;
     }
 
     public static void AddScore(int newScore) {
@@ -53,8 +53,8 @@ public class GameManager : MonoBehaviour {
         GM.score = 0;
     }
 
-    public static void SetCurrentProgress(string i) {
-        GM.waveProgress = i;
+    public static void SetCurrentProgress(string progress) {
+        GM.waveProgress = progress;
     }
 
     public static string GetCurrentProgress() {

@@ -62,9 +62,9 @@ public class LifeMeter : MonoBehaviour {
 		}
 	}
 	
-	private Color TransitionColor(float i)
+	private Color TransitionColor(float progress)
 	{
-		transition = Color.Lerp(unHealthy, healthy, i);
+		transition = Color.Lerp(unHealthy, healthy, progress);
 		
 		return transition;
 	}

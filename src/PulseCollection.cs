@@ -48,7 +48,7 @@ public class PulseCollection {
 
         foreach (Pulse wave in waveList)
         {
-            names[i] = waveList[i].pulseName;
+            names[i] = wave.pulseName;
             i++;
         }
 

@@ -204,8 +204,8 @@ public class Spawner : MonoBehaviour {
     {
         // Resources.Load takes the path without extension, so this reads Level.xml from a
         // Resources folder as a TextAsset.
-        var e = Resources.Load("Level") as TextAsset;
-        _data = e.text;
+        var levelAsset = Resources.Load("Level") as TextAsset;
+        _data = levelAsset.text;
         Debug.Log("File Read");
     }
 

@@ -17,8 +17,8 @@ public class TouchControl : MonoBehaviour {
 	private Vector3 wp;
 	private Vector2 touchPos;
 
-	private int leftTouchis;
-	private int rightTouchis;
+	private int leftTouchIndex;
+	private int rightTouchIndex;
 
 	// Use this for initialization
 	void Start () {
@@ -51,7 +51,7 @@ public class TouchControl : MonoBehaviour {
 		       		if(Input.GetTouch(i).phase != TouchPhase.Ended)
 					{
 						player.MoveLeft();
-						leftTouchis = i;
+						leftTouchIndex = i;
 					}
 				}
 				if (rightTouch.HitTest(Input.GetTouch(i).position)) 
@@ -59,7 +59,7 @@ public class TouchControl : MonoBehaviour {
 		       		if(Input.GetTouch(i).phase != TouchPhase.Ended)
 					{
 						player.MoveRight();
-						rightTouchis = i;
+						rightTouchIndex = i;
 					}
 				}
 				if (swipeTouch.HitTest(Input.GetTouch(i).position)) 
@@ -77,9 +77,9 @@ public class TouchControl : MonoBehaviour {
 				// become -1, which matches no touch.
 				if(Input.GetTouch(i).phase == TouchPhase.Ended)
 				{
-					if(i == leftTouchis || i == rightTouchis)
+					if(i == leftTouchIndex || i == rightTouchIndex)
 					{
-						leftTouchis = rightTouchis = -1;
+						leftTouchIndex = rightTouchIndex = -1;
    						player.MoveStop();
 					}
 				}
