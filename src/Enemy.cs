@@ -22,7 +22,7 @@ public class Enemy : MonoBehaviour {
         direction = earth.transform.position - transform.position;
         myTrans = transform;
 	}
-    // Moves velocity towards direction.
+    // Moves at vel towards the earth.
     protected void TowardsCenter(float vel) {
         myTrans.position = Vector2.MoveTowards(myTrans.position, earth.transform.position, vel * Time.deltaTime);
     }
